@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Launcher {
+    public class AppConfig {
+        public string UserType { get; set; }
+        public List<string> Exes { get; set; }
+    }
+}
