@@ -26,7 +26,7 @@ namespace Launcher {
                         }
                     }
                 }
-                File.WriteAllText(@"\\10.1.10.3\shared\soft\reports\" + Environment.MachineName + "." + Environment.UserName + ".json", appConfig.UserType);
+                File.WriteAllText((Environment.GetEnvironmentVariable("REPORTS_DIR") ?? @"\\10.1.10.3\shared\soft\reports\") + Environment.MachineName + "." + Environment.UserName + ".json", appConfig.UserType);
                 Console.WriteLine("Successfully at " + DateTime.Now.ToString("yyyy-MMM-dd H:mm:ss.F"));
             } catch (Exception ex) {
                 Console.WriteLine("Error: " + ex.Message);
