@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -22,7 +23,7 @@ namespace Launcher {
                         var lineSplit = line.Trim().Split('=');
                         var prop = appConfig.GetType().GetProperty(lineSplit[0]);
                         if (prop != null) {
-                            prop.SetValue(appConfig, Convert.ChangeType(lineSplit[1], prop.PropertyType), null);
+                            prop.SetValue(appConfig, prop.PropertyType == typeof(List<string>) ? new List<string>(lineSplit[1].Split(',')) : Convert.ChangeType(lineSplit[1], prop.PropertyType), null);
                         }
                     }
                 }
